@@ -1,0 +1,72 @@
+using System;
+using com.jalrovex.framework.io;
+namespace com.jalrovex.jremote.protocol
+{
+    /// <summary>
+    /// Server reply holding a status code, a data array and an optional select list.
+    /// </summary>
+    public class JediResponse:JRemoteResponse
+    {
+        public virtual int Status
+        {
+            get
+            {
+                return status;
+            }
+
+        }
+        public virtual JDynArray Data
+        {
+            get
+            {
+                return data;
+            }
+
+        }
+        public virtual JSelectListProt SelectList
+        {
+            get
+            {
+                return selectList;
+            }
+
+        }
+        private int status;
+        private JDynArray data;
+        private JSelectListProt selectList;
+
+        /// <summary> Returns the serialized class type.
+        /// </summary>
+        public override int Type()
+        {
+            return 301;
+        }
+
+        /// <summary>
+        /// Field order here must match readObject: status, data, select list.
+        /// </summary>
+        public override void writeObject(JalroVexObjectWriter writer, int version)
+        {
+            writer.writeInt(status);
+            writer.writeObject(data);
+            writer.writeObject(selectList);
+        }
+
+        public override void readObject(JalroVexObjectReader reader, int version)
+        {
+            status = reader.readInt();
+            byte[] requestdata = null;
+            System.Object tempObject;
+            tempObject = reader.readObject();
+            // A null data object on the wire is turned into a JDynArray built from null bytes, so
+            // Data is never null after reading.
+            if (tempObject != null)
+            {
+                requestdata = ((JDynArray) tempObject).getBytes();
+            }
+            data = new JDynArray(requestdata);
+            // The select list is read as is and may be null.
+            selectList = (JSelectListProt) reader.readObject();
+        }
+    }
+}

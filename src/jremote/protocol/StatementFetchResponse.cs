@@ -1,0 +1,44 @@
+using System;
+using com.jalrovex.framework.io;
+
+namespace com.jalrovex.jremote.protocol
+{
+	
+	/// <summary>
+	/// Reply to a statement fetch, holding a status and a block of rows. Type code 310.
+	/// </summary>
+	public class StatementFetchResponse:JRemoteResponse
+	{
+		private int status;
+		private JSubroutineParameters _params;
+		
+		
+		public int getStatus()
+		{
+			return status;
+		}
+		
+		public JSubroutineParameters getRows()
+		{
+			return _params;
+		}
+		
+		public override int Type()
+		{
+			return 310;
+		}
+		
+		public override void  writeObject(JalroVexObjectWriter writer, int version)
+		{
+			writer.writeInt(status);
+			writer.writeObject(_params);
+		}
+		
+		public override void  readObject(JalroVexObjectReader reader, int version)
+		{
+			status = reader.readInt();
+			// Each entry is one row. JResultSetImpl copies the entries out in index order.
+			_params = (JSubroutineParameters) reader.readObject();
+		}
+	}
+}

@@ -1,0 +1,46 @@
+using System;
+using com.jalrovex.framework.io;
+
+namespace com.jalrovex.jremote.protocol {
+	public class SubroutineResponse:JRemoteResponse {
+		public virtual int Status
+		{
+			get
+			{
+				return status;
+			}
+			
+		}
+		public virtual JSubroutineParameters Parameters
+		{
+			get
+			{
+				return params_Renamed;
+			}
+			
+		}
+		private int status;
+		private JSubroutineParameters params_Renamed;
+		
+		public override int Type()
+		{
+			return 304;
+		}
+		
+		/// <summary>
+		/// Writes the status first and then the parameter list; readObject reads them back in the
+		/// same order, so both must change together.
+		/// </summary>
+		public override void  writeObject(JalroVexObjectWriter writer, int version)
+		{
+			writer.writeInt(status);
+			writer.writeObject(params_Renamed);
+		}
+		
+		public override void  readObject(JalroVexObjectReader reader, int version)
+		{
+			status = reader.readInt();
+			params_Renamed = (JSubroutineParameters) reader.readObject();
+		}
+	}
+}
