@@ -132,12 +132,11 @@ namespace com.jalrovex.jremote
 			try
 			{
 
-				NameValueCollection connProps = null;
-				// Socket properties are built only when props are given; with null props the
-				// socket connection receives null.
+				// The socket properties carry the factory's SSL and compression settings, with or
+				// without props.
+				NameValueCollection connProps = getConnectionProperties(props);
 				if (props != null)
 				{
-					connProps = getConnectionProperties(props);
 					// This writes into the caller's collection after it has been copied, so the
 					// value reaches only setProperties below.
 					props["licence_type"] = JALROVEX_PRODUCT_JREMOTECS;

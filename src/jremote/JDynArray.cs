@@ -160,15 +160,15 @@ namespace com.jalrovex.jremote
         }
 
         /// <summary>
-        /// The result is cached in stringRepr, so every mutator must null it. In raw mode the whole
-        /// stream, padding included, is decoded.
+        /// The result is cached in stringRepr, so every mutator must null it. In raw mode the data,
+        /// without the padding after it, is decoded.
         /// </summary>
         public override string ToString()
         {
             if (stringRepr != null) return stringRepr;
             if (RAW_TOSTRING)
             {
-                byte[] b = new byte[_dynArray.Length];
+                byte[] b = new byte[_length];
                 _dynArray.Position = 0;
                 _dynArray.Read(b, 0, b.Length);
                 stringRepr = getEncoding().GetString(b);
@@ -302,28 +302,29 @@ namespace com.jalrovex.jremote
         }
 
         /// <summary>
-        /// Removes the element and its trailing delimiter when one follows. The mark checked is the
-        /// deepest level given a nonzero index. The content is then rebuilt as the prefix before
+        /// Removes the element with one delimiter beside it: the one that follows, else the one
+        /// before. The mark checked is the deepest level given a nonzero index. An element that
+        /// isn't there leaves the array as it is. The content is then rebuilt as the prefix before
         /// _startIndex plus the suffix after the offset.
         /// </summary>
         public virtual void delete(int attribute, int value, int subvalue)
         {
             stringRepr = null;
             resetCursor();
-            moveCursorToElement(_AM, attribute);
-            moveCursorToElement(_VM, value);
-            moveCursorToElement(_SVM, subvalue);
+            if (!(moveCursorToElement(_AM, attribute) && moveCursorToElement(_VM, value) && moveCursorToElement(_SVM, subvalue))) return;
             _dynArray.Position = _endIndex;
             byte afterMark = (byte) _dynArray.ReadByte();
             byte mark = _AM; //Defaults to attribute mark.
             if (value > 0) mark = _VM; //Change it to value mark.
             if (subvalue > 0) mark = _SVM; //Change it to a sub-value mark.
             int offset = _endIndex;
-            // An empty element or the last element keeps the delimiter, so deleting the last field
-            // does not remove the separator before it.
-            if ((afterMark == mark && _startIndex != _endIndex) && (_endIndex < _length))
+            if ((afterMark == mark) && (_endIndex < _length))
             {
                 offset = offset + 1; // + the IndexCursorOffset
+            }
+            else if (_startIndex > 0 && _dynArray.GetBuffer()[_startIndex - 1] == mark)
+            {
+                _startIndex--; // the last element takes the delimiter before it
             }
             byte[] leftHandData = new byte[_dynArray.Length];
             _dynArray.Position = 0;

@@ -583,10 +583,10 @@ namespace com.jalrovex.jremote
 
     	public JDynArrayEnh(JDynArray dynArray)
     	{
-            // Here the encoding name is copied from the source and the delimiters are set by
-            // getEncoding, which setEncodingString does not call. They keep the private-use
-            // defaults from _Delims, so text in a single-byte encoding is not split on 254.
+            // The encoding name is copied from the source; getEncoding then sets the delimiters for
+            // it, which setEncodingString does not do.
             setEncodingString(dynArray.GetEncodingString());
+            getEncoding();
         	this.p_DynamicArray = new DynamicArray(this._delims,dynArray.get());
         }
 
@@ -639,10 +639,10 @@ namespace com.jalrovex.jremote
 
         public override string ToString()
         {
-        	// By default this gives the delimited text. In raw mode it gives a readable form with
-        	// a <a>, <a,v> or <a,v,s> tag before each part, where the inner tags appear only when
-        	// there is more than one value or sub-value.
-        	if (!RAW_TOSTRING){
+        	// As in JDynArray: raw mode gives the delimited text. By default it gives a readable
+        	// form with a <a>, <a,v> or <a,v,s> tag before each part, where the inner tags appear
+        	// only when there is more than one value or sub-value.
+        	if (RAW_TOSTRING){
         		return get();
         	}
         	else {
@@ -705,7 +705,7 @@ namespace com.jalrovex.jremote
         public override string get(int attribute)
         {
             // Position 0 gives null here, whereas out-of-range or negative positions give "".
-            // Callers that pass the result to getBytes would then hand null to the encoder.
+            // getBytes takes 0 as the whole enclosing level instead.
             if (attribute == 0)
                 return null;
 
@@ -761,16 +761,20 @@ namespace com.jalrovex.jremote
 
         public override byte[] getBytes(int attribute)
         {
+            // As in JDynArray, an index of 0 selects the whole enclosing level.
+            if (attribute == 0) return getBytes();
             return getEncoding().GetBytes(get(attribute));
         }
 
         public override byte[] getBytes(int attribute, int value)
         {
+            if (value == 0) return getBytes(attribute);
             return getEncoding().GetBytes(get(attribute, value));
         }
 
         public override byte[] getBytes(int attribute, int value, int subvalue)
         {
+            if (subvalue == 0) return getBytes(attribute, value);
             return getEncoding().GetBytes(get(attribute, value, subvalue));
         }
 

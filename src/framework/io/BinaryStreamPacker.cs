@@ -61,15 +61,15 @@ namespace com.jalrovex.framework.io
         }
 
         /// <summary>
-        /// The length prefix counts chars, not encoded bytes, so the two differ whenever the
-        /// default code page needs more than one byte per char.
+        /// The length prefix counts the encoded bytes, as BinaryStreamUnpacker.inString reads it.
         /// </summary>
         public void outString(string s)
         {
-            outU16(s.Length);
-            if (s.Length > 0)
+            byte[] b = System.Text.Encoding.Default.GetBytes(s);
+            outU16(b.Length);
+            if (b.Length > 0)
             {
-                outU8(System.Text.Encoding.Default.GetBytes(s));
+                outU8(b);
             }
         }
     }

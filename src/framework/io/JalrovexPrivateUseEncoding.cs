@@ -5,7 +5,7 @@ namespace com.jalrovex.framework.io
 {
     /// <summary>
     /// For UTF-8 the delimiters map through private-use characters. Decoding turns any byte 251 to
-    /// 255 into U+F8 plus that byte. Encoding turns only U+F8FC to U+F8FE back into a single byte.
+    /// 255 into U+F8 plus that byte, and encoding turns U+F8FB to U+F8FF back into that byte.
     /// Example: byte 0xFE becomes U+F8FE, which becomes 0xFE again.
     /// </summary>
     internal class JalrovexPrivateUseEncoding : Encoding
@@ -39,14 +39,13 @@ namespace com.jalrovex.framework.io
 
         private static bool IsJRemoteSingleChar(char c)
         {
-            return c == 0xF8FE || c == 0xF8FD || c == 0xF8FC;
+            return c >= 0xF8FB && c <= 0xF8FF;
         }
 
         private static bool IsJRemoteSingleByte(byte b)
         {
             // Bytes 251 to 255 never occur in valid UTF-8, so splitting the input there never cuts
-            // a character apart. Bytes 251 and 255 decode to U+F8FB and U+F8FF, which GetBytes
-            // then hands to the base as ordinary characters.
+            // a character apart.
             return b >= 251;
         }
 
@@ -103,7 +102,7 @@ namespace com.jalrovex.framework.io
                     {
                         byteIndex += m_baseEncoding.GetBytes(chars, charStart, (i - charStart), bytes, byteIndex);
                     }
-                    // The low byte of U+F8FC to U+F8FE is 0xFC to 0xFE.
+                    // The low byte of U+F8FB to U+F8FF is 0xFB to 0xFF.
                     bytes[byteIndex++] = (byte)(chars[i] & 0xFF);
                     charStart = i + 1;
                 }

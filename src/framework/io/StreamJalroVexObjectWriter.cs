@@ -64,11 +64,11 @@ namespace com.jalrovex.framework.io
 				bufferPacker.outString((String) obj);
 				bufferPacker.outU8(';');
 			}
-			else if (obj is JDynArray)
+			else if (obj is com.jalrovex.jremote.JDynArray)
 			{
 				bufferPacker.outU8('j');
 				bufferPacker.outU8('b');
-				JDynArray jda = (JDynArray) obj;
+				com.jalrovex.jremote.JDynArray jda = (com.jalrovex.jremote.JDynArray) obj;
 				byte[] b = jda.getBytes();
 				bufferPacker.outU32(b.Length);
 				bufferPacker.outU8(b);

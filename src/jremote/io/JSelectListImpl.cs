@@ -1,6 +1,6 @@
 using System;
 using System.Collections;
-using JRemoteException = com.jalrovex.jremote.io.JRemoteException;
+using JRemoteException = com.jalrovex.jremote.JRemoteException;
 
 namespace com.jalrovex.jremote.io
 {
@@ -64,7 +64,8 @@ namespace com.jalrovex.jremote.io
 		{
 			this.connection = connection;
 			this.data = new com.jalrovex.jremote.protocol.JSelectListProt(keys);
-			this.cursorStartPos = 0;
+			// The caller's keys are the list's one block, placed from the start.
+			this.cursorStartPos = 1;
 		}
 		
 		public JSelectListImpl(AbstractJRemoteConnection connection, com.jalrovex.jremote.protocol.JSelectListProt data)
@@ -263,6 +264,8 @@ namespace com.jalrovex.jremote.io
 					// Going backward subtracts the size of the new block, which lies before the
 					// old one. For example, a start of 1001 minus 1000 gives 1.
 					cursorStartPos -= data.size();
+					// The block is entered from its end, so that previous() lands on its last key.
+					data.goToPosition(data.size() + 1);
 				}
 			}
 			else
