@@ -80,8 +80,9 @@ namespace com.jalrovex.tests
 				d = make(enhanced, "a" + AM + AM + "c");
 				d.delete(2);
 				Assert.Equal("a" + AM + "c", d.get());
-				d.delete(5);
-				Assert.Equal("a" + AM + "c", d.get());
+				d = make(enhanced, "a" + AM);
+				d.delete(3);
+				Assert.Equal("a" + AM, d.get());
 				d = make(enhanced, "a" + VM + "b" + SVM + "c");
 				d.delete(1, 2, 2);
 				Assert.Equal("a" + VM + "b", d.get());
