@@ -2,6 +2,7 @@ using System.IO;
 using System.Text;
 using com.jalrovex.jremote;
 using com.jalrovex.jremote.io;
+using com.jalrovex.jremote.protocol;
 using Xunit;
 
 namespace com.jalrovex.tests
@@ -32,6 +33,9 @@ namespace com.jalrovex.tests
 			JConnection connection = connect();
 			Assert.Equal("abcd", connection.func("CONCAT", parameters("ab", "cd")).get());
 			Assert.Throws<JSubroutineNotFoundException>(() => connection.func("NOWHERE", parameters("x")));
+			JSubroutineParameters plain = parameters("ab", "cd", "");
+			new CallSubroutineRequest("CONCAT", plain, false);
+			Assert.Equal(3, plain.Count);
 		}
 
 		[Fact]
@@ -40,8 +44,9 @@ namespace com.jalrovex.tests
 			AbstractJRemoteConnection socket = new JRemoteSocketConnection("127.0.0.1", Server.Port);
 			socket.authenticate(USER, PASSWORD);
 			MemoryStream output = new MemoryStream();
-			JConnection connection = new JConnectionImpl(new InterceptorConnection(socket, new MemoryStream(Encoding.UTF8.GetBytes("Ada\n")), output));
+			JConnection connection = new JConnectionImpl(new InterceptorConnection(socket, new MemoryStream(Encoding.UTF8.GetBytes("Ada\nBob\n")), output));
 			Assert.Equal("Ada", connection.call("ASK", parameters("Name? ", "")).get(1).get());
+			Assert.Equal("Bob", connection.call("ASK", parameters("Name? ", "")).get(1).get());
 			Assert.Contains("Name? ", Encoding.UTF8.GetString(output.ToArray()));
 
 			Assert.Throws<JRemoteException>(() => connect().call("ASK", parameters("Name? ", "")));

@@ -27,6 +27,8 @@ namespace com.jalrovex.tests
 			Assert.Contains("licence_type=20", shown);
 			connection.close();
 			Assert.Throws<JAuthenticationException>(() => factory().getConnection(USER, "wrong"));
+			Server.Stop();
+			Assert.Throws<JRemoteException>(() => connect());
 		}
 
 		[Fact]

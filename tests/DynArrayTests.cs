@@ -184,6 +184,18 @@ namespace com.jalrovex.tests
 			Assert.Equal(new byte[] { 0x63 }, d.getBytes(2, 2, 0));
 		}
 
+		[Fact]
+		public void enhancedReadsAZeroBeforeAPositionAsOne()
+		{
+			JDynArrayEnh d = new JDynArrayEnh("a" + VM + "b" + SVM + "c");
+			Assert.Equal(1, d.count("c", 0, 2));
+			Assert.Equal(1, d.count("a", 1, 0, 1));
+			Assert.Equal(new byte[] { 0x62, 0xFC, 0x63 }, d.getBytes(0, 2));
+			d.replace("x", 0, 1);
+			d.replace("y", 1, 0, 2);
+			Assert.Equal("x" + SVM + "y" + VM + "b" + SVM + "c", d.get());
+		}
+
 		private static JDynArray make(bool enhanced, string s)
 		{
 			return enhanced ? new JDynArrayEnh(s) : new JDynArray(s);

@@ -2,6 +2,8 @@ using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using com.jalrovex.jremote;
+using com.jalrovex.jremote.io;
+using com.jalrovex.jremote.protocol;
 using Xunit;
 
 namespace com.jalrovex.tests
@@ -35,6 +37,10 @@ namespace com.jalrovex.tests
 			Assert.False(list.previous());
 			list.goToPosition(4);
 			Assert.Equal(keys[3], list.Key);
+			list.goToPosition(KEYS.Length + 3);
+			Assert.Equal(keys[4], list.Key);
+			list.goToPosition(0);
+			Assert.Equal(keys[0], list.Key);
 			list.close();
 			Assert.Throws<JRemoteException>(() => list.close());
 		}
@@ -42,11 +48,15 @@ namespace com.jalrovex.tests
 		[Fact]
 		public void foreachGivesEveryKeyOnce()
 		{
-			JSelectList list = createFile(connect(), "F", KEYS).select();
+			JFile file = createFile(connect(), "F", KEYS);
+			JSelectList list = file.select();
 			list.FetchSize = 2;
 			List<string> keys = new List<string>();
 			foreach (string key in list) keys.Add(key);
 			Assert.Equal(KEYS, keys.OrderBy(k => k));
+			list = file.select();
+			Server.Stop();
+			Assert.Throws<JRemoteException>(() => { foreach (string key in list) keys.Add(key); });
 		}
 
 		[Fact]
@@ -81,6 +91,9 @@ namespace com.jalrovex.tests
 			Assert.True(list.next());
 			Assert.Equal("D", list.Key);
 			Assert.Equal(2, list.Position);
+			JSelectListImpl given = new JSelectListImpl(null, new JSelectListProt(new JDynArray("A" + AM + "B")));
+			Assert.True(given.next());
+			Assert.Equal(1, given.Position);
 
 			MemoryStream output = new MemoryStream();
 			connection.TerminalOutputWriter = new StreamWriter(output);

@@ -114,6 +114,7 @@ namespace com.jalrovex.jremote
         {
             JALROVEX_ENCODING = _newEncoding;
             _encoding = null;
+            stringRepr = null;
         }
 
         protected  virtual System.Text.Encoding getEncoding()

@@ -769,13 +769,14 @@ namespace com.jalrovex.jremote
         public override byte[] getBytes(int attribute, int value)
         {
             if (value == 0) return getBytes(attribute);
-            return getEncoding().GetBytes(get(attribute, value));
+            // A 0 before a position is read as 1, as in getNumberOfValues.
+            return getEncoding().GetBytes(get(attribute == 0 ? 1 : attribute, value));
         }
 
         public override byte[] getBytes(int attribute, int value, int subvalue)
         {
             if (subvalue == 0) return getBytes(attribute, value);
-            return getEncoding().GetBytes(get(attribute, value, subvalue));
+            return getEncoding().GetBytes(get(attribute == 0 ? 1 : attribute, value == 0 ? 1 : value, subvalue));
         }
 
         public override void delete(int attribute)
@@ -829,6 +830,9 @@ namespace com.jalrovex.jremote
                 if (AttributeNo < 0)
                     // Put at end of list
                     AttributeNo = p_DynamicArray.AttributeCount + 1;
+                else if (AttributeNo == 0)
+                    // A 0 before a position is read as 1, as in getNumberOfValues.
+                    AttributeNo = 1;
 
                 // The list is padded first because GetAttributeObject returns null past the end. A
                 // replace beyond the current size therefore creates the empty levels in between.
@@ -849,12 +853,16 @@ namespace com.jalrovex.jremote
                 if (AttributeNo < 0)
                     // Put at end of list
                     AttributeNo = p_DynamicArray.AttributeCount + 1;
+                else if (AttributeNo == 0)
+                    AttributeNo = 1;
 
                 p_DynamicArray.ExpandList(AttributeNo);
 
                 if (ValueNo < 0)
                     // Put at end of list
                     ValueNo = p_DynamicArray.GetAttributeObject(AttributeNo).ValueCount + 1;
+                else if (ValueNo == 0)
+                    ValueNo = 1;
 
                 // The value must exist before it is looked up, because GetValueObject returns null
                 // past the end.
@@ -961,7 +969,8 @@ namespace com.jalrovex.jremote
             if (value == 0)
                 return this.count(token, attribute);
             else
-                return JDynArrayEnh.count(this.get(attribute, value), token);
+                // A 0 before a position is read as 1, as in getNumberOfValues.
+                return JDynArrayEnh.count(this.get(attribute == 0 ? 1 : attribute, value), token);
         }
 
         public override int count(string token, int attribute, int value, int subvalue)
@@ -969,7 +978,7 @@ namespace com.jalrovex.jremote
             if (subvalue == 0)
                 return this.count(token, attribute, value);
             else
-                return JDynArrayEnh.count(this.get(attribute, value, subvalue), token);
+                return JDynArrayEnh.count(this.get(attribute == 0 ? 1 : attribute, value == 0 ? 1 : value, subvalue), token);
         }
 
         public override int dcount(int token)

@@ -20,7 +20,7 @@ namespace com.jalrovex.framework.io
         {
             MemoryStream ms = new MemoryStream(data);
 
-            Stream gs = new System.IO.Compression.GZipStream(ms, System.IO.Compression.CompressionMode.Decompress);
+            using Stream gs = new System.IO.Compression.GZipStream(ms, System.IO.Compression.CompressionMode.Decompress);
 
             MemoryStream outBuf = new MemoryStream();
             byte[] tmp = new byte[10240];

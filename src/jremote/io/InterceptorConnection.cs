@@ -51,10 +51,13 @@ namespace com.jalrovex.jremote.io
             set
             {
                 this._is = value;
+                this._reader = null;
             }
         }
         private AbstractJRemoteConnection _connection = null;
         private System.IO.Stream _is = null;
+        // One reader for the stream, so that what it buffers past a line is kept for the next.
+        private System.IO.StreamReader _reader = null;
         private System.IO.StreamWriter _writer = null;
 		
 		public InterceptorConnection(AbstractJRemoteConnection c, System.IO.Stream is_Renamed, System.IO.Stream os)
@@ -125,10 +128,10 @@ namespace com.jalrovex.jremote.io
 						}
 						try
 						{
-                            System.IO.StreamReader reader = new System.IO.StreamReader(_is, System.Text.Encoding.UTF8);
+                            if (_reader == null) _reader = new System.IO.StreamReader(_is, System.Text.Encoding.UTF8);
 							// ReadLine returns null at the end of input, and that value is passed
 							// on as is.
-							String dataIn = reader.ReadLine();
+							String dataIn = _reader.ReadLine();
 							// The reply goes straight to the wrapped connection. The loop then
 							// waits for the server's next response.
 							send(new RemoteInputRequest(dataIn));

@@ -58,12 +58,18 @@ namespace com.jalrovex.jremote.io
 		public override void  close()
 		{
 			// Pending changes are committed before the base close runs, so the commit request goes
-			// out while the list is still open.
-			if (isModified)
+			// out while the list is still open. The list is closed even when the commit fails.
+			try
 			{
-				this.update();
+				if (isModified)
+				{
+					this.update();
+				}
 			}
-			base.close();
+			finally
+			{
+				base.close();
+			}
 		}
 		
 		/// <summary>Updates the record that this JCursor object currently points to.
@@ -99,6 +105,7 @@ namespace com.jalrovex.jremote.io
 				{
 					throw new JRemoteException("An error has ocurred while applying the changes to the select list.");
 				}
+				this.isModified = false;
 			}
 		}
 	}

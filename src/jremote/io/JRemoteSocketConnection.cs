@@ -33,6 +33,10 @@ namespace com.jalrovex.jremote.io
 			{
 				throw new JRemoteException("Failed to connect to host [" + host + "], port [" + port + "]. " + e.Message);
 			}
+			catch (SocketException e)
+			{
+				throw new JRemoteException("Failed to connect to host [" + host + "], port [" + port + "]. " + e.Message);
+			}
 		}
 
 		public JRemoteSocketConnection(System.String host, int port, System.Collections.Specialized.NameValueCollection info)
@@ -44,6 +48,10 @@ namespace com.jalrovex.jremote.io
 				connect(host, port);
 			}
 			catch (System.IO.IOException e)
+			{
+				throw new JRemoteException("Failed to connect to host [" + host + "], port [" + port + "]. " + e.Message);
+			}
+			catch (SocketException e)
 			{
 				throw new JRemoteException("Failed to connect to host [" + host + "], port [" + port + "]. " + e.Message);
 			}
@@ -123,6 +131,11 @@ namespace com.jalrovex.jremote.io
 			catch (System.IO.IOException e)
 			{
 				throw new JRemoteException("Failed to receive message - " + e.Message);
+			}
+			catch (JRemoteException)
+			{
+				// The server's own error goes on as it is.
+				throw;
 			}
             catch (System.Exception e)
             {

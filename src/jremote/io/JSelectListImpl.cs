@@ -46,8 +46,8 @@ namespace com.jalrovex.jremote.io
 			get
 			{
 				// For example, if cursorStartPos is 1001 and the block position is 5, the absolute
-				// position is 1005.
-				return cursorStartPos + data.Position - 1;
+				// position is 1005. A start of 0 counts as 1, as everywhere else.
+				return (cursorStartPos == 0 ? 1 : cursorStartPos) + data.Position - 1;
 			}
 			
 		}
@@ -183,7 +183,8 @@ namespace com.jalrovex.jremote.io
 		/// <summary>
 		/// Moves one block at a time by stepping off the end or start of the current block. For
 		/// example, with 1000-key blocks starting at 1, target 2500 fetches twice (start 1001, then
-		/// 2001) and lands on block position 500.
+		/// 2001) and lands on block position 500. Past either end of the list, it stops on the first
+		/// or last key.
 		/// </summary>
 		private void  goToPositionHelper(int targetPos, int position)
 		{
@@ -192,15 +193,13 @@ namespace com.jalrovex.jremote.io
 			{
 				position = endPos;
 				data.goToPosition(data.size());
-				next();
-				goToPositionHelper(targetPos, position);
+				if (next()) goToPositionHelper(targetPos, position);
 			}
 			else if (targetPos < cursorStartPos)
 			{
 				position = cursorStartPos;
 				data.goToPosition(1);
-				previous();
-				goToPositionHelper(targetPos, position);
+				if (previous()) goToPositionHelper(targetPos, position);
 			}
 			else
 			{
@@ -349,12 +348,12 @@ namespace com.jalrovex.jremote.io
 			{
 				try
 				{
-					// A remote error ends the enumeration instead of propagating.
+					// A remote error reaches the caller, so a list cut short is not taken as whole.
 					return Enclosing_Instance.hasNext();
 				}
 				catch (JRemoteException)
 				{
-					return false;
+					throw;
 				}
 			}
 			public virtual bool hasPrevious()

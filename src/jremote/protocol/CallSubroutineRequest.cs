@@ -86,11 +86,11 @@ namespace com.jalrovex.jremote.protocol
 		public CallSubroutineRequest(String subroutineName, JSubroutineParameters parameters, bool is_function)
 		{
 			this.subroutineName = subroutineName;
-			// The marker is appended to the caller's own parameter list, so that list now holds
-			// the extra entry. A null parameters argument throws here.
-			parameters.add(new JDynArray("@call_to_function@"));
+			// For a function the marker is appended to the caller's own parameter list, so that
+			// list now holds the extra entry, and a null parameters argument throws here.
+			if (is_function) parameters.add(new JDynArray("@call_to_function@"));
 			this.parameters = parameters;
-			this._is_function = 1;
+			this._is_function = is_function ? 1 : 0;
 		}
 
 
