@@ -21,7 +21,7 @@ namespace com.jalrovex.jremote
 
         public int Type()
         {
-            return 501;
+            return com.jalrovex.framework.io.TYPE.JDynArray;
         }
 
         public int Version()

@@ -13,7 +13,7 @@ namespace com.jalrovex.jremote
 	{
 		public int Type()
 		{
-			return 103;
+			return TYPE.ParameterList;
 		}
 		
 		public int Version()

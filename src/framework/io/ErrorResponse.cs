@@ -38,7 +38,7 @@ namespace com.jalrovex.framework.io
 
         public override int Type()
         {
-            return 102;
+            return TYPE.Error;
         }
         public override int Version()
         {

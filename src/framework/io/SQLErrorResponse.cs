@@ -20,7 +20,7 @@ namespace com.jalrovex.framework.io
 		
 		public override int Type()
 		{
-			return 403;
+			return TYPE.SQLError;
 		}
 
 		public override int Version()

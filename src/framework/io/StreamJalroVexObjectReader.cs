@@ -80,15 +80,15 @@ namespace com.jalrovex.framework.io
 		{
 			JalroVexSerializable serial = null;
 			
-			if(objectType == 1)
+			if(objectType == TYPE.Null)
 			{
 				serial = null;
 			}
-			else if (objectType == 102)
+			else if (objectType == TYPE.Error)
 			{
 				serial = new ErrorResponse();
 			}
-			else if (objectType == 403)
+			else if (objectType == TYPE.SQLError)
 			{
 				serial = new SQLErrorResponse();
 			}

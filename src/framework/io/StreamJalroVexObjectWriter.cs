@@ -84,7 +84,7 @@ namespace com.jalrovex.framework.io
 					if (serial == null)
 					{
 						// just NOT_FOUND (null)
-						writeInt(1);
+						writeInt(TYPE.Null);
 						bufferPacker.outU8(';');
 					}
 					else

@@ -23,65 +23,65 @@ namespace com.jalrovex.jremote.io
 
             switch (objectType)
             {
-                case 1:
+                case TYPE.Null:
                     serial = null;
                     break;
-                case 102:
+                case TYPE.Error:
                     serial = new com.jalrovex.framework.io.ErrorResponse();
                     break;
-                case 103:
+                case TYPE.ParameterList:
                     serial = new com.jalrovex.jremote.JSubroutineParameters();
                     break;
-                case 101:
+                case TYPE.Response:
                     // The actual response message is constructued as an anonymous 'generic' jRemote response.
                     serial = new ConvResultResponse();
                     break;
-                case 308:
+                case TYPE.ConvResponse:
                     serial = new com.jalrovex.jremote.protocol.ConvResponse();
                     break;
-                case 301:
+                case TYPE.JediResponse:
                     serial = new com.jalrovex.jremote.protocol.JediResponse();
                     break;
-                case 304:
+                case TYPE.SubroutineResponse:
                     serial = new com.jalrovex.jremote.protocol.SubroutineResponse();
                     break;
-                case 307:
+                case TYPE.ReadCommonResponse:
                     serial = new com.jalrovex.jremote.protocol.ReadCommonResponse();
                     break;
-                case 306:
+                case TYPE.DateTimeResponse:
                     serial = new com.jalrovex.jremote.protocol.DateTimeResponse();
                     break;
-                case 311:
+                case TYPE.MonitoringResponse:
                     serial = new com.jalrovex.jremote.protocol.MonitoringResponse();
                     break;
-                case 312:
+                case TYPE.SetPropertiesResponse:
                     serial = new com.jalrovex.jremote.protocol.SetPropertiesResponse();
                     break;
-                case 309:
+                case TYPE.SwitchAccountResponse:
                     serial = new com.jalrovex.jremote.protocol.SwitchAccountResponse();
                     break;
-                case 305:
+                case TYPE.InputOutputResponse:
                     serial = new com.jalrovex.jremote.protocol.InputOutputResponse();
                     break;
-                case 303:
+                case TYPE.TransactionResponse:
                     serial = new com.jalrovex.jremote.protocol.TransactionResponse();
                     break;
-                case 302:
+                case TYPE.RemoteExecuteResponse:
                     serial = new com.jalrovex.jremote.JExecuteResults();
                     break;
-                case 404:
+                case TYPE.SelectList:
                     serial = new com.jalrovex.jremote.protocol.JSelectListProt();
                     break;
-                case 314:
+                case TYPE.SelectListFetchResponse:
                     serial = new com.jalrovex.jremote.protocol.SelectListFetchResponse();
                     break;
-                case 503:
+                case TYPE.OKResponse:
                     serial = new com.jalrovex.framework.io.OKResponse();
                     break;
-                case 310:
+                case TYPE.StatementFetchResponse:
                     serial = new com.jalrovex.jremote.protocol.StatementFetchResponse();
                     break;
-                case 501:
+                case TYPE.JDynArray:
                     serial = new com.jalrovex.jremote.JDynArray();
                     break;
                 default:
@@ -95,7 +95,7 @@ namespace com.jalrovex.jremote.io
 		{
 			override public int Type()
 			{
-				return 101;
+				return TYPE.Response;
 			}
 			override public int Version()
 			{

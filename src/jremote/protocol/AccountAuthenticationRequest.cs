@@ -10,7 +10,7 @@ namespace com.jalrovex.jremote.protocol
 		public override int Type()
 		{
 			// Same type code as AuthenticationRequest; Version 0 marks the account form.
-			return 15;
+			return TYPE.AuthenticationRequest;
 		}
 		
 		public override int Version()
@@ -39,7 +39,7 @@ namespace com.jalrovex.jremote.protocol
 		{		
 			public int Type()
 			{
-				return 112;
+				return TYPE.AccountUserCredentials;
 			}
 			
 			public int Version()

@@ -13,7 +13,7 @@ namespace com.jalrovex.jremote.protocol
 		/// </summary>
 		public override int Type()
 		{
-			return 15;
+			return TYPE.AuthenticationRequest;
 		}
 		
 		public override int Version()
@@ -49,7 +49,7 @@ namespace com.jalrovex.jremote.protocol
 			
 			public int Type()
 			{
-				return 111;
+				return TYPE.UserCredentials;
 			}
 			
 			public int Version()

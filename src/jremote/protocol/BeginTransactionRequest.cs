@@ -11,7 +11,7 @@ namespace com.jalrovex.jremote.protocol
 	{
 		public override int Type()
 		{
-			return 211;
+			return TYPE.BeginTransactionRequest;
 		}
 		public override int Version()
 		{

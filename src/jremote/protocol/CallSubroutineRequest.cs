@@ -60,7 +60,7 @@ namespace com.jalrovex.jremote.protocol
 		
 		public override int Type()
 		{
-			return 209;
+			return TYPE.RemoteSubroutineRequest;
 		}
 		
 		public override int Version()

@@ -10,7 +10,7 @@ namespace com.jalrovex.jremote.protocol
 		
 		public override int Type()
 		{
-			return 212;
+			return TYPE.CommitTransactionRequest;
 		}
 		
 		public override int Version()

@@ -14,7 +14,7 @@ namespace com.jalrovex.jremote.protocol
 		
 		public override int Type()
 		{
-			return 223;
+			return TYPE.ConvRequest;
 		}
 		
 		public override int Version()

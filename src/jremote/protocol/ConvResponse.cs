@@ -8,7 +8,7 @@ namespace com.jalrovex.jremote.protocol
 	{
 		public override int Type()
 		{
-			return 308;
+			return TYPE.ConvResponse;
 		}
 
 		private string _result;

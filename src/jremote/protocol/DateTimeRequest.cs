@@ -6,7 +6,7 @@ namespace com.jalrovex.jremote.protocol
 	{
 		override public int Type()
 		{
-			return 219;
+			return com.jalrovex.framework.io.TYPE.DateTimeRequest;
 		}
 		
 		override public int Version()

@@ -22,7 +22,7 @@ namespace com.jalrovex.jremote.protocol {
 		
 		public override int Type()
 		{
-			return 306;
+			return TYPE.DateTimeResponse;
 		}
 		
 		public DateTimeResponse():base() {}

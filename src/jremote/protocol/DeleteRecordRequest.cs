@@ -14,7 +14,7 @@ namespace com.jalrovex.jremote.protocol
 		
 		public override int Type()
 		{
-			return 203;
+			return TYPE.DeleteRecordRequest;
 		}
 		
 		public override int Version()

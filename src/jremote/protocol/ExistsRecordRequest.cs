@@ -10,7 +10,7 @@ namespace com.jalrovex.jremote.protocol
 
 		override public int Type()
 		{
-			return 204;
+			return TYPE.ExistsRecordRequest;
 		}
 
 		override public int Version()

@@ -7,7 +7,7 @@ namespace com.jalrovex.jremote.protocol
     {
         public override int Type()
         {
-            return 220;
+            return TYPE.RemoteExecuteRequest;
         }
 
         public override int Version()

@@ -96,7 +96,7 @@ namespace com.jalrovex.jremote.protocol
         /// </summary>
         public int Type()
         {
-            return 404;
+            return TYPE.SelectList;
         }
 
         /// <summary> Returns the object version number. The version number is always the top most

@@ -39,7 +39,7 @@ namespace com.jalrovex.jremote.protocol
         /// </summary>
         public override int Type()
         {
-            return 301;
+            return TYPE.JediResponse;
         }
 
         /// <summary>

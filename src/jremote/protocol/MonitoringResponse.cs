@@ -20,7 +20,7 @@ namespace com.jalrovex.jremote.protocol {
 		
 		public override int Type()
 		{
-			return 311;
+			return TYPE.MonitoringResponse;
 		}
 		
 		public override void  writeObject(JalroVexObjectWriter writer, int version)

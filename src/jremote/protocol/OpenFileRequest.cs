@@ -19,7 +19,7 @@ namespace com.jalrovex.jremote.protocol
 
 		override public int Type()
 		{
-			return 205;
+			return TYPE.OpenFileRequest;
 		}
 
         override public int Version()

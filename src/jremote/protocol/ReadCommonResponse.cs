@@ -37,7 +37,7 @@ namespace com.jalrovex.jremote.protocol
 		
 		public override int Type()
 		{
-			return 307;
+			return TYPE.ReadCommonResponse;
 		}
 		
         /// <summary>Gets the common variable value as a JDynArray.</summary>

@@ -17,7 +17,7 @@ namespace com.jalrovex.jremote.protocol
 		
 		public override int Type()
 		{
-			return 225;
+			return TYPE.ReleaseRecordLockRequest;
 		}
 		
 		public override int Version()

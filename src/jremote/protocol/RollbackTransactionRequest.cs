@@ -6,7 +6,7 @@ namespace com.jalrovex.jremote.protocol
 	{
 		override public int Type()
 		{
-			return 213;
+			return com.jalrovex.framework.io.TYPE.RollbackTransactionRequest;
 		}
 		
 		override public int Version()

@@ -25,7 +25,7 @@ namespace com.jalrovex.jremote.protocol
 
 		override public int Type()
 		{
-			return 208;
+			return TYPE.SelectFileRequest;
 		}
 		
 		override public int Version()

@@ -24,7 +24,7 @@ namespace com.jalrovex.jremote.protocol
 		
 		public override int Type()
 		{
-			return 232;
+			return TYPE.SelectListCloseRequest;
 		}
 		
 		public override int Version()

@@ -26,7 +26,7 @@ namespace com.jalrovex.jremote.protocol
 		
 		public override int Type()
 		{
-			return 231;
+			return TYPE.SelectListCommitRequest;
 		}
 		
 		public override int Version()

@@ -21,7 +21,7 @@ namespace com.jalrovex.jremote.protocol
 		
 		public override int Type()
 		{
-			return 314;
+			return TYPE.SelectListFetchResponse;
 		}
 		
 		public override int Version()

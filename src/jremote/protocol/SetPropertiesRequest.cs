@@ -11,7 +11,7 @@ namespace com.jalrovex.jremote.protocol
     {
         public override int Type()
         {
-            return 229;
+            return TYPE.SetPropertiesRequest;
         }
 
         public override int Version()

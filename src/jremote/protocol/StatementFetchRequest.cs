@@ -49,7 +49,7 @@ namespace com.jalrovex.jremote.protocol
 		
 		public override int Type()
 		{
-			return 227;
+			return TYPE.StatementFetchRequest;
 		}
 		
 		public override int Version()

@@ -25,7 +25,7 @@ namespace com.jalrovex.jremote.protocol
 		
 		public override int Type()
 		{
-			return 310;
+			return TYPE.StatementFetchResponse;
 		}
 		
 		public override void  writeObject(JalroVexObjectWriter writer, int version)

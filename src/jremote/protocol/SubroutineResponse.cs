@@ -24,7 +24,7 @@ namespace com.jalrovex.jremote.protocol {
 		
 		public override int Type()
 		{
-			return 304;
+			return TYPE.SubroutineResponse;
 		}
 		
 		/// <summary>

@@ -24,7 +24,7 @@ public class SwitchAccountRequest : JRemoteRequest
     /// The value 224 identifies this message type to the remote side.
     /// </summary>
     public override int Type() {
-        return 224;
+        return TYPE.SwitchAccountRequest;
     }
 
     public override int Version() {

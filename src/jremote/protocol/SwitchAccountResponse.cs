@@ -19,7 +19,7 @@ namespace com.jalrovex.jremote.protocol
 	private int _status;
     public  override int Type()
     {
-      return 309;
+      return TYPE.SwitchAccountResponse;
     }
     public SwitchAccountResponse()
       : base()

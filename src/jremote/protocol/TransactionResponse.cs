@@ -6,7 +6,7 @@ namespace com.jalrovex.jremote.protocol
 	{
 		override public int Type()
 		{
-			return 303;
+			return com.jalrovex.framework.io.TYPE.TransactionResponse;
 		}
 
 		override public int Version()
