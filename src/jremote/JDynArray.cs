@@ -4,6 +4,7 @@ using System.IO;
 namespace com.jalrovex.jremote
 {
     using JalroVexSerializable = com.jalrovex.framework.io.JalroVexSerializable;
+    using JalrovexConstants = com.jalrovex.framework.JalrovexConstants;
 
     /// <summary>
     /// A dynamic array kept as bytes in _dynArray. Attributes are split by 254, values by 253 and
@@ -14,9 +15,9 @@ namespace com.jalrovex.jremote
     public class JDynArray : JalroVexSerializable
     {
         private const int BUFFER_INCREMENT = 64;
-        private static byte _AM = (byte)254; //Attribute   Marker
-        private static byte _VM = (byte)253; //Value        Marker
-        private static byte _SVM = (byte)252; //Sub-value   Marker
+        private static byte _AM = (byte)JalrovexConstants.AM_INTERNAL; //Attribute   Marker
+        private static byte _VM = (byte)JalrovexConstants.VM_INTERNAL; //Value        Marker
+        private static byte _SVM = (byte)JalrovexConstants.SVM_INTERNAL; //Sub-value   Marker
         private static readonly byte[] EMPTY_ARRAY = new byte[]{};
 
         public int Type()
@@ -132,19 +133,19 @@ namespace com.jalrovex.jremote
         /// </summary>
         public virtual char AM
         {
-            get { return (getEncoding() is com.jalrovex.framework.io.JalrovexPrivateUseEncoding) ? '\xF8FE' : '\xFE'; }
+            get { return (getEncoding() is com.jalrovex.framework.io.JalrovexPrivateUseEncoding) ? JalrovexConstants.AM_UNICODE : (char)JalrovexConstants.AM_INTERNAL; }
         }
 
 
         public virtual char VM
         {
-            get { return (getEncoding() is com.jalrovex.framework.io.JalrovexPrivateUseEncoding) ? '\xF8FD' : '\xFD'; }
+            get { return (getEncoding() is com.jalrovex.framework.io.JalrovexPrivateUseEncoding) ? JalrovexConstants.VM_UNICODE : (char)JalrovexConstants.VM_INTERNAL; }
         }
 
 
         public virtual char SVM
         {
-            get { return (getEncoding() is com.jalrovex.framework.io.JalrovexPrivateUseEncoding) ? '\xF8FC' : '\xFC'; }
+            get { return (getEncoding() is com.jalrovex.framework.io.JalrovexPrivateUseEncoding) ? JalrovexConstants.SVM_UNICODE : (char)JalrovexConstants.SVM_INTERNAL; }
         }
 
 

@@ -6,6 +6,8 @@ namespace com.jalrovex.jremote
     
     using System.Text;
     
+    using com.jalrovex.framework;
+    
     using com.jalrovex.framework.io;
     
     
@@ -17,9 +19,9 @@ namespace com.jalrovex.jremote
         private static readonly byte[] EMPTY_ARRAY = new byte[0];
         private class _Delims
         {
-            public char AM = Convert.ToChar(0xf8fe);
-            public char VM = Convert.ToChar(0xf8fd);
-            public char SVM = Convert.ToChar(0xf8fc);
+            public char AM = JalrovexConstants.AM_UNICODE;
+            public char VM = JalrovexConstants.VM_UNICODE;
+            public char SVM = JalrovexConstants.SVM_UNICODE;
         }
 
         private class DynamicArray
@@ -610,13 +612,13 @@ namespace com.jalrovex.jremote
     		if (this._encoding == null){
     			this._encoding = JalrovexEncoding.GetEncoding(JALROVEX_ENCODING);
     			if (this._encoding is com.jalrovex.framework.io.JalrovexPrivateUseEncoding){
-    				this._delims.AM = (Convert.ToChar(0xf8fe));
-    				this._delims.VM = (Convert.ToChar(0xf8fd));
-    				this._delims.SVM = (Convert.ToChar(0xf8fc));
+    				this._delims.AM = JalrovexConstants.AM_UNICODE;
+    				this._delims.VM = JalrovexConstants.VM_UNICODE;
+    				this._delims.SVM = JalrovexConstants.SVM_UNICODE;
     			} else {
-    				this._delims.AM = (Convert.ToChar(254));
-    				this._delims.VM = (Convert.ToChar(253));
-    				this._delims.SVM = (Convert.ToChar(252));
+    				this._delims.AM = (char)JalrovexConstants.AM_INTERNAL;
+    				this._delims.VM = (char)JalrovexConstants.VM_INTERNAL;
+    				this._delims.SVM = (char)JalrovexConstants.SVM_INTERNAL;
     			}
     		}
     		return this._encoding;
@@ -1053,7 +1055,7 @@ namespace com.jalrovex.jremote
             // already have set the delimiters. Every constructor calls it, but setEncodingString
             // only clears the cached encoding, so the delimiters keep their old values until
             // getEncoding runs again.
-            if (this._delims.AM == 0xf8fe)
+            if (this._delims.AM == JalrovexConstants.AM_UNICODE)
             {
                 lowerBound = (char)0xf8f8;
                 upperBound = (char)0xf8ff;
@@ -1089,7 +1091,7 @@ namespace com.jalrovex.jremote
 
             // Same band choice as in Raise. It depends on the delimiters set by the last
             // getEncoding call.
-            if (this._delims.AM == 0xf8fe)
+            if (this._delims.AM == JalrovexConstants.AM_UNICODE)
             {
                 lowerBound = (char)0xf8f8;
                 upperBound = (char)0xf8ff;

@@ -147,12 +147,12 @@ namespace com.jalrovex.framework.io
         private static bool IsJRemoteSingleChar(char c)
         {
             // Compared by value: 254 is U+00FE, not a private-use character.
-            return c == 254 || c == 253 || c == 252;
+            return c == JalrovexConstants.AM_INTERNAL || c == JalrovexConstants.VM_INTERNAL || c == JalrovexConstants.SVM_INTERNAL;
         }
 
         private static bool IsJRemoteSingleByte(byte b)
         {
-            return b == 254 || b == 253 || b == 252;
+            return b == JalrovexConstants.AM_INTERNAL || b == JalrovexConstants.VM_INTERNAL || b == JalrovexConstants.SVM_INTERNAL;
         }
 
         /// <summary>

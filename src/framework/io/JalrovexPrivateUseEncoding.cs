@@ -39,14 +39,14 @@ namespace com.jalrovex.framework.io
 
         private static bool IsJRemoteSingleChar(char c)
         {
-            return c >= 0xF8FB && c <= 0xF8FF;
+            return c >= JalrovexConstants.FM_UNICODE && c <= JalrovexConstants.SM_UNICODE;
         }
 
         private static bool IsJRemoteSingleByte(byte b)
         {
             // Bytes 251 to 255 never occur in valid UTF-8, so splitting the input there never cuts
             // a character apart.
-            return b >= 251;
+            return b >= JalrovexConstants.FM_INTERNAL;
         }
 
         public override int GetByteCount(char[] chars, int index, int count)

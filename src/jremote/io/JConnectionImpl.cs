@@ -219,7 +219,7 @@ namespace com.jalrovex.jremote.io
 		public virtual string iconv(string data, string conversion)
 		{
 			// Code 1 requests the input conversion; oconv sends 2 with the same request type.
-			com.jalrovex.jremote.protocol.ConvRequest request = new com.jalrovex.jremote.protocol.ConvRequest(1, data, conversion);
+			com.jalrovex.jremote.protocol.ConvRequest request = new com.jalrovex.jremote.protocol.ConvRequest(com.jalrovex.jremote.protocol.ConvRequest.ICONV, data, conversion);
 			com.jalrovex.jremote.protocol.ConvResponse response = (com.jalrovex.jremote.protocol.ConvResponse) _connection.sendWaitForResponse(request);
 			return response.Result;
 		}
@@ -236,7 +236,7 @@ namespace com.jalrovex.jremote.io
 		
 		public virtual string oconv(string data, string conversion)
 		{
-			com.jalrovex.jremote.protocol.ConvRequest request = new com.jalrovex.jremote.protocol.ConvRequest(2, data, conversion);
+			com.jalrovex.jremote.protocol.ConvRequest request = new com.jalrovex.jremote.protocol.ConvRequest(com.jalrovex.jremote.protocol.ConvRequest.OCONV, data, conversion);
 			com.jalrovex.jremote.protocol.ConvResponse response = (com.jalrovex.jremote.protocol.ConvResponse) _connection.sendWaitForResponse(request);
 			return response.Result;
 		}

@@ -46,7 +46,7 @@ namespace com.jalrovex.jremote.io {
 	    /// never returned for a missing record.
 	    /// </summary>
 	    public virtual JDynArray read(String recordKey) {
-	    	ReadRecordRequest request = new ReadRecordRequest(1, mFileName, recordKey);
+	    	ReadRecordRequest request = new ReadRecordRequest(ReadRecordRequest.MODE_READ, mFileName, recordKey);
 	    	JediResponse response = (JediResponse) mConnection.sendWaitForResponse(request);
     		JDynArray record = null;
     		
@@ -71,9 +71,9 @@ namespace com.jalrovex.jremote.io {
     	public virtual JDynArray readU(String recordKey, bool blockedRead) {
     		ReadRecordRequest request;
     		if (blockedRead) {
-				request = new ReadRecordRequest(2, mFileName, recordKey);	    			
+				request = new ReadRecordRequest(ReadRecordRequest.MODE_READU, mFileName, recordKey);	    			
     		} else {
-				request = new ReadRecordRequest(3, mFileName, recordKey);	    			
+				request = new ReadRecordRequest(ReadRecordRequest.MODE_READU_NONBLOCK, mFileName, recordKey);	    			
     		}
     		
     		JediResponse response = (JediResponse) mConnection.sendWaitForResponse(request);
@@ -144,7 +144,7 @@ namespace com.jalrovex.jremote.io {
     			throw new JRemoteException("Invalid record key.");
     		}
     		
-    		ReleaseRecordLockRequest request = new ReleaseRecordLockRequest(mFileName, recordKey, 2);
+    		ReleaseRecordLockRequest request = new ReleaseRecordLockRequest(mFileName, recordKey, ReleaseRecordLockRequest.RELEASE_LOCK);
     		JediResponse response = (JediResponse) mConnection.sendWaitForResponse(request);
     		
     		return (response.Status == 1);
@@ -155,7 +155,7 @@ namespace com.jalrovex.jremote.io {
     		
     		// The empty key with mode 2 releases all locks held on this file rather than a single
     		// record.
-    		ReleaseRecordLockRequest request = new ReleaseRecordLockRequest(mFileName, "", 2);
+    		ReleaseRecordLockRequest request = new ReleaseRecordLockRequest(mFileName, "", ReleaseRecordLockRequest.RELEASE_LOCK);
     		JediResponse response = (JediResponse) mConnection.sendWaitForResponse(request);
     		
     		return (response.Status == 1);
@@ -168,7 +168,7 @@ namespace com.jalrovex.jremote.io {
     		}
     		
     		// Uses the lock request with mode 1 as a query. Any non-zero status counts as locked.
-    		ReleaseRecordLockRequest request = new ReleaseRecordLockRequest(mFileName, recordKey, 1);
+    		ReleaseRecordLockRequest request = new ReleaseRecordLockRequest(mFileName, recordKey, ReleaseRecordLockRequest.CHECK_LOCK);
     		JediResponse response = (JediResponse) mConnection.sendWaitForResponse(request);
     		
     		return (response.Status == 0) ? false : true;    		
