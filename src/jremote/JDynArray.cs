@@ -56,8 +56,8 @@ namespace com.jalrovex.jremote
         }
 
         private MemoryStream _dynArray = new MemoryStream();
-        private string JALROVEX_ENCODING = Overides.DefaultCodePage;
-        private bool RAW_TOSTRING = Overides.RawJDynArrayToString;
+        private string _encodingName = Overides.DefaultCodePage;
+        private bool _rawToString = Overides.RawJDynArrayToString;
         private System.Text.Encoding _encoding = null;
         private int _length = -1;
         private int _startIndex = -1;
@@ -108,12 +108,12 @@ namespace com.jalrovex.jremote
 
         public  virtual string GetEncodingString()
         {
-            return JALROVEX_ENCODING;
+            return _encodingName;
         }
 
-        public void setEncodingString(String _newEncoding)
+        public void setEncodingString(String encodingName)
         {
-            JALROVEX_ENCODING = _newEncoding;
+            _encodingName = encodingName;
             _encoding = null;
             stringRepr = null;
         }
@@ -122,7 +122,7 @@ namespace com.jalrovex.jremote
         {
             if (_encoding == null)
             {
-                _encoding = com.jalrovex.framework.io.JalrovexEncoding.GetEncoding(JALROVEX_ENCODING);
+                _encoding = com.jalrovex.framework.io.JalrovexEncoding.GetEncoding(_encodingName);
             }
             return _encoding;
         }
@@ -168,7 +168,7 @@ namespace com.jalrovex.jremote
         public override string ToString()
         {
             if (stringRepr != null) return stringRepr;
-            if (RAW_TOSTRING)
+            if (_rawToString)
             {
                 byte[] b = new byte[_length];
                 _dynArray.Position = 0;
@@ -849,10 +849,10 @@ namespace com.jalrovex.jremote
             int tokenIndex = 0;
             int pos = startIndex;
             int matches = 0;
-            int bleh = endIndex - tokenLength + 1;
+            int lastStart = endIndex - tokenLength + 1;
 
             byte[] arr = bArray.GetBuffer();
-            while (pos < bleh && index == -1)
+            while (pos < lastStart && index == -1)
             {
                 while (tokenIndex < tokenLength && pos < (endIndex - tokenLength + 1))
                 {

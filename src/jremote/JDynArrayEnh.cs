@@ -558,8 +558,8 @@ namespace com.jalrovex.jremote
 
         DynamicArray p_DynamicArray;
         private _Delims _delims = new _Delims() ;
-        private String JALROVEX_ENCODING = Overides.DefaultCodePage;
-        private bool RAW_TOSTRING = Overides.RawJDynArrayToString ;
+        private String _encodingName = Overides.DefaultCodePage;
+        private bool _rawToString = Overides.RawJDynArrayToString ;
         private Encoding _encoding = null;
 
         public JDynArrayEnh() : base() 
@@ -594,12 +594,12 @@ namespace com.jalrovex.jremote
 
         public override string GetEncodingString()
         {
-        	return JALROVEX_ENCODING;
+        	return _encodingName;
         }
 
-        public void setEncodingString(String _newEncoding)
+        public void setEncodingString(String encodingName)
         {
-        	this.JALROVEX_ENCODING = _newEncoding;
+        	this._encodingName = encodingName;
         	this._encoding = null;
         }
     	
@@ -610,7 +610,7 @@ namespace com.jalrovex.jremote
     		// nested levels share this one _Delims object, so text already parsed keeps the pieces
     		// it was split into with the old delimiters.
     		if (this._encoding == null){
-    			this._encoding = JalrovexEncoding.GetEncoding(JALROVEX_ENCODING);
+    			this._encoding = JalrovexEncoding.GetEncoding(_encodingName);
     			if (this._encoding is com.jalrovex.framework.io.JalrovexPrivateUseEncoding){
     				this._delims.AM = JalrovexConstants.AM_UNICODE;
     				this._delims.VM = JalrovexConstants.VM_UNICODE;
@@ -644,7 +644,7 @@ namespace com.jalrovex.jremote
         	// As in JDynArray: raw mode gives the delimited text. By default it gives a readable
         	// form with a <a>, <a,v> or <a,v,s> tag before each part, where the inner tags appear
         	// only when there is more than one value or sub-value.
-        	if (RAW_TOSTRING){
+        	if (_rawToString){
         		return get();
         	}
         	else {
@@ -1066,19 +1066,19 @@ namespace com.jalrovex.jremote
                 upperBound = (char)0xff;
             }
 
-            char[] byteArray = get().ToCharArray();
-		    for (int i=0; i<byteArray.Length; i++)
+            char[] chars = get().ToCharArray();
+		    for (int i=0; i<chars.Length; i++)
 		    {
 			    // Only the band from the lower bound up to one below the upper bound is shifted
 			    // up, so the top character is never pushed past the band. Example in the
 			    // single-byte range: 252 becomes 253 and 254 becomes 255, while 255 stays 255.
-			    if (byteArray[i] >= lowerBound && byteArray[i] < upperBound)
-				    byteArray[i] = (char)(byteArray[i]+1);
+			    if (chars[i] >= lowerBound && chars[i] < upperBound)
+				    chars[i] = (char)(chars[i]+1);
 		    }
             // The shifted text is parsed again from scratch with the current delimiters.
             // Characters that have become AM, VM or SVM therefore now split fields, and a former
             // AM that has become 255 is now plain data.
-            p_DynamicArray.SetAttribute(new String(byteArray), 0);
+            p_DynamicArray.SetAttribute(new String(chars), 0);
 	    }
 
         /// <summary>
@@ -1102,16 +1102,16 @@ namespace com.jalrovex.jremote
                 upperBound = (char)0xff;
             }
     		
-            char[] byteArray = get().ToCharArray();
-            for (int i = 0; i < byteArray.Length; i++)
+            char[] chars = get().ToCharArray();
+            for (int i = 0; i < chars.Length; i++)
             {
                 // Mirror of Raise: only characters above the lower bound and up to the upper bound
                 // move down, so the lowest character of the band stays as it is. Example in the
                 // single-byte range: 254 becomes 253 and 0xf8 stays 0xf8.
-                if (byteArray[i] > lowerBound && byteArray[i] <= upperBound)
-                    byteArray[i] = (char)( byteArray[i] - 1);
+                if (chars[i] > lowerBound && chars[i] <= upperBound)
+                    chars[i] = (char)( chars[i] - 1);
             }
-            p_DynamicArray.SetAttribute(new String(byteArray), 0);
+            p_DynamicArray.SetAttribute(new String(chars), 0);
 	    }
 
     }

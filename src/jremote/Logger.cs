@@ -10,10 +10,10 @@ namespace com.jalrovex.jremote {
 		public Logger() {
 			
 		}
-		public virtual void  log(int level, System.String l)
+		public virtual void  log(int level, System.String message)
 		{			
 		}
-		public virtual void  log(int level, System.String l, System.Exception e)
+		public virtual void  log(int level, System.String message, System.Exception e)
 		{			
 		}
 	}

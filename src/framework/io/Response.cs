@@ -6,7 +6,7 @@ namespace com.jalrovex.framework.io
 	{
 		abstract public int Type();
 		abstract public int Version();
-		abstract public void readObject(JalroVexObjectReader param1, int param2);
-		abstract public void writeObject(JalroVexObjectWriter param1, int param2);
+		abstract public void readObject(JalroVexObjectReader reader, int version);
+		abstract public void writeObject(JalroVexObjectWriter writer, int version);
 	}
 }

@@ -41,11 +41,11 @@ namespace com.jalrovex.framework.io
         {
             bufferPacker.flush();
             byte[] b = bufferStream.ToArray();
-            MemoryStream stream1 = new MemoryStream();
-            BinaryStreamPacker pac1 = new BinaryStreamPacker(stream1);
-            pac1.outU32(b.Length);
-            pac1.outU8(b);
-            streamPacker.outU8(stream1.ToArray());
+            MemoryStream frameStream = new MemoryStream();
+            BinaryStreamPacker framePacker = new BinaryStreamPacker(frameStream);
+            framePacker.outU32(b.Length);
+            framePacker.outU8(b);
+            streamPacker.outU8(frameStream.ToArray());
             reset();
         }
 

@@ -50,22 +50,22 @@ namespace com.jalrovex.jremote.io
         {
             set
             {
-                this._is = value;
+                this._inputStream = value;
                 this._reader = null;
             }
         }
         private AbstractJRemoteConnection _connection = null;
-        private System.IO.Stream _is = null;
+        private System.IO.Stream _inputStream = null;
         // One reader for the stream, so that what it buffers past a line is kept for the next.
         private System.IO.StreamReader _reader = null;
         private System.IO.StreamWriter _writer = null;
 		
-		public InterceptorConnection(AbstractJRemoteConnection c, System.IO.Stream is_Renamed, System.IO.Stream os)
+		public InterceptorConnection(AbstractJRemoteConnection connection, System.IO.Stream istream, System.IO.Stream ostream)
 		{
-			this._connection = c;
-			this._is = is_Renamed;
+			this._connection = connection;
+			this._inputStream = istream;
 			// Going through the setter wraps the stream in the UTF-8 writer.
-			this.OutputStream = os;
+			this.OutputStream = ostream;
 		}
 
 		public InterceptorConnection()
@@ -122,13 +122,13 @@ namespace com.jalrovex.jremote.io
 					}
 					else if (command == 1)
 					{
-						if (_is == null)
+						if (_inputStream == null)
 						{
 							throw new JRemoteException("Connection not configured to handle input");
 						}
 						try
 						{
-                            if (_reader == null) _reader = new System.IO.StreamReader(_is, System.Text.Encoding.UTF8);
+                            if (_reader == null) _reader = new System.IO.StreamReader(_inputStream, System.Text.Encoding.UTF8);
 							// ReadLine returns null at the end of input, and that value is passed
 							// on as is.
 							String dataIn = _reader.ReadLine();

@@ -76,8 +76,8 @@ namespace com.jalrovex.jremote.io
 			// A status other than 1 returns null rather than throwing, so callers must check the
 			// result.
 			com.jalrovex.jremote.protocol.JediResponse response = (com.jalrovex.jremote.protocol.JediResponse) _connection.sendWaitForResponse(request);
-			int value_Renamed = response.Status;
-			if (value_Renamed == 1)
+			int status = response.Status;
+			if (status == 1)
 			{
 				file = new JFileImpl(_connection, fileName);
 			}
@@ -207,9 +207,9 @@ namespace com.jalrovex.jremote.io
 			
 			com.jalrovex.jremote.protocol.SwitchAccountRequest request = new com.jalrovex.jremote.protocol.SwitchAccountRequest(user, account, password);
 			com.jalrovex.jremote.protocol.SwitchAccountResponse response = (com.jalrovex.jremote.protocol.SwitchAccountResponse) _connection.sendWaitForResponse(request);
-			int value_Renamed = response.Status;
+			int status = response.Status;
 			// Any status other than 1 means the switch was refused.
-			if (value_Renamed == 1)
+			if (status == 1)
 			{
 				return true;
 			}

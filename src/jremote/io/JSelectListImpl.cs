@@ -213,14 +213,14 @@ namespace com.jalrovex.jremote.io
 			com.jalrovex.jremote.protocol.JSelectListProt data;
 			if (connection != null)
 			{
-				com.jalrovex.jremote.protocol.JSelectListProt data2 = null;
+				com.jalrovex.jremote.protocol.JSelectListProt modifiedData = null;
 				// A block with edits is sent back as a copy so the edits travel with the fetch
 				// request.
 				if (this.data.NumModified > 0)
 				{
-					data2 = new com.jalrovex.jremote.protocol.JSelectListProt(this.data, true);
+					modifiedData = new com.jalrovex.jremote.protocol.JSelectListProt(this.data, true);
 				}
-				com.jalrovex.jremote.protocol.JRemoteRequest request = new com.jalrovex.jremote.protocol.SelectListFetchRequest(this.data.Id, FETCH_FORWARD, fetchSize, fetchData, data2);
+				com.jalrovex.jremote.protocol.JRemoteRequest request = new com.jalrovex.jremote.protocol.SelectListFetchRequest(this.data.Id, FETCH_FORWARD, fetchSize, fetchData, modifiedData);
 				com.jalrovex.jremote.protocol.SelectListFetchResponse response = (com.jalrovex.jremote.protocol.SelectListFetchResponse) connection.sendWaitForResponse(request);
 				data = response.SelectList;
 				if (data != null)
@@ -246,12 +246,12 @@ namespace com.jalrovex.jremote.io
 			com.jalrovex.jremote.protocol.JSelectListProt data;
 			if (connection != null)
 			{
-				com.jalrovex.jremote.protocol.JSelectListProt data2 = null;
+				com.jalrovex.jremote.protocol.JSelectListProt modifiedData = null;
 				if (this.data.NumModified > 0)
 				{
-					data2 = new com.jalrovex.jremote.protocol.JSelectListProt(this.data, true);
+					modifiedData = new com.jalrovex.jremote.protocol.JSelectListProt(this.data, true);
 				}
-				com.jalrovex.jremote.protocol.JRemoteRequest request = new com.jalrovex.jremote.protocol.SelectListFetchRequest(this.data.Id, FETCH_BACKWARD, fetchSize, fetchData, data2);
+				com.jalrovex.jremote.protocol.JRemoteRequest request = new com.jalrovex.jremote.protocol.SelectListFetchRequest(this.data.Id, FETCH_BACKWARD, fetchSize, fetchData, modifiedData);
 				com.jalrovex.jremote.protocol.SelectListFetchResponse response = (com.jalrovex.jremote.protocol.SelectListFetchResponse) connection.sendWaitForResponse(request);
 				data = response.SelectList;
 				if (data != null)
@@ -278,9 +278,9 @@ namespace com.jalrovex.jremote.io
 		{
 			com.jalrovex.jremote.protocol.JRemoteRequest request = new com.jalrovex.jremote.protocol.SelectListCloseRequest(data.Id);
 			com.jalrovex.jremote.protocol.JediResponse response = (com.jalrovex.jremote.protocol.JediResponse) connection.sendWaitForResponse(request);
-			int value_Renamed = response.Status;
+			int status = response.Status;
 			// Any status other than 1 throws, so a close failure is never silent.
-			if (value_Renamed != 1)
+			if (status != 1)
 			{
 				throw new JRemoteException("Select list could not be closed.");
 			}
@@ -375,7 +375,7 @@ namespace com.jalrovex.jremote.io
 			{
 				return Enclosing_Instance.Position - 2;
 			}
-			public virtual void  set_Renamed(string o)
+			public virtual void  set(string o)
 			{
 				throw new System.NotSupportedException();
 			}

@@ -55,16 +55,16 @@ namespace com.jalrovex.jremote.protocol
         public override void readObject(JalroVexObjectReader reader, int version)
         {
             status = reader.readInt();
-            byte[] requestdata = null;
-            System.Object tempObject;
-            tempObject = reader.readObject();
+            byte[] dataBytes = null;
+            System.Object dataObject;
+            dataObject = reader.readObject();
             // A null data object on the wire is turned into a JDynArray built from null bytes, so
             // Data is never null after reading.
-            if (tempObject != null)
+            if (dataObject != null)
             {
-                requestdata = ((JDynArray) tempObject).getBytes();
+                dataBytes = ((JDynArray) dataObject).getBytes();
             }
-            data = new JDynArray(requestdata);
+            data = new JDynArray(dataBytes);
             // The select list is read as is and may be null.
             selectList = (JSelectListProt) reader.readObject();
         }

@@ -10,7 +10,7 @@ namespace com.jalrovex.jremote.protocol
 	public class StatementFetchResponse:JRemoteResponse
 	{
 		private int status;
-		private JSubroutineParameters _params;
+		private JSubroutineParameters _rows;
 		
 		
 		public int getStatus()
@@ -20,7 +20,7 @@ namespace com.jalrovex.jremote.protocol
 		
 		public JSubroutineParameters getRows()
 		{
-			return _params;
+			return _rows;
 		}
 		
 		public override int Type()
@@ -31,14 +31,14 @@ namespace com.jalrovex.jremote.protocol
 		public override void  writeObject(JalroVexObjectWriter writer, int version)
 		{
 			writer.writeInt(status);
-			writer.writeObject(_params);
+			writer.writeObject(_rows);
 		}
 		
 		public override void  readObject(JalroVexObjectReader reader, int version)
 		{
 			status = reader.readInt();
 			// Each entry is one row. JResultSetImpl copies the entries out in index order.
-			_params = (JSubroutineParameters) reader.readObject();
+			_rows = (JSubroutineParameters) reader.readObject();
 		}
 	}
 }

@@ -15,12 +15,12 @@ namespace com.jalrovex.jremote.protocol {
 		{
 			get
 			{
-				return params_Renamed;
+				return parameters;
 			}
 			
 		}
 		private int status;
-		private JSubroutineParameters params_Renamed;
+		private JSubroutineParameters parameters;
 		
 		public override int Type()
 		{
@@ -34,13 +34,13 @@ namespace com.jalrovex.jremote.protocol {
 		public override void  writeObject(JalroVexObjectWriter writer, int version)
 		{
 			writer.writeInt(status);
-			writer.writeObject(params_Renamed);
+			writer.writeObject(parameters);
 		}
 		
 		public override void  readObject(JalroVexObjectReader reader, int version)
 		{
 			status = reader.readInt();
-			params_Renamed = (JSubroutineParameters) reader.readObject();
+			parameters = (JSubroutineParameters) reader.readObject();
 		}
 	}
 }
