@@ -364,10 +364,9 @@ namespace com.jalrovex.jremote
                     insertBytes(getEncoding().GetBytes(str), attribute);
                 }
             }
-            catch (IOException ie)
+            catch (IOException)
             {
             }
-            ;
         }
 
         public virtual void insert(String str, int attribute, int value)
@@ -380,10 +379,9 @@ namespace com.jalrovex.jremote
                     insertBytes(getEncoding().GetBytes(str), attribute, value);
                 }
             }
-            catch (IOException ie)
+            catch (IOException)
             {
             }
-            ;
         }
 
         public virtual void insert(String str, int attribute, int value, int subvalue)
@@ -396,10 +394,9 @@ namespace com.jalrovex.jremote
                     insertBytes(getEncoding().GetBytes(str), attribute, value, subvalue);
                 }
             }
-            catch (IOException ie)
+            catch (IOException)
             {
             }
-            ;
         }
 
         /// <summary>
@@ -498,10 +495,9 @@ namespace com.jalrovex.jremote
                     replaceBytes(getEncoding().GetBytes(str), attribute, value, subvalue);
                 }
             }
-            catch (IOException ie)
+            catch (IOException)
             {
             }
-            ;
         }
 
         protected internal virtual void replaceBytes(byte[] b, int attribute)
@@ -1001,7 +997,6 @@ namespace com.jalrovex.jremote
         public virtual void Lower()
         {
             byte[] oldData = new byte[_dynArray.Length];
-            int oldlength = oldData.Length;
             _dynArray.Position = 0;
             _dynArray.Read(oldData, 0, oldData.Length);
             bool isDirty = false;

@@ -32,12 +32,12 @@ namespace com.jalrovex.jremote
 		/// </summary>
 		public virtual JResultSet execute(String query)
 		{
-			return executeHelper(new StatementExecuteQueryRequest(query, (JSelectListProt) null));
+			return executeHelper(new StatementExecuteQueryRequest(query, null));
 		}
 		
 		public virtual JResultSet execute(JDynArray queries)
 		{
-			return executeHelper(new StatementExecuteQueryRequest(queries, (JSelectListProt) null));
+			return executeHelper(new StatementExecuteQueryRequest(queries, null));
 		}
 		
 		public virtual JResultSet execute(String query, JSelectList selectList)

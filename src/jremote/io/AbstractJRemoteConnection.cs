@@ -17,8 +17,7 @@ namespace com.jalrovex.jremote.io
 		public virtual Response sendWaitForResponse(JRemoteRequest request)
 		{
 			send(request);
-			Response response = receive();
-			return response;
+			return receive();
 		}
 		
 		public virtual void  authenticate(System.String user, System.String password)
@@ -48,8 +47,7 @@ namespace com.jalrovex.jremote.io
 		
 		public void  setProperties(System.Collections.Specialized.NameValueCollection props)
 		{
-			SetPropertiesRequest setProperties = new SetPropertiesRequest(props);
-			sendWaitForResponse(setProperties);
+			sendWaitForResponse(new SetPropertiesRequest(props));
 		}
 	}
 }

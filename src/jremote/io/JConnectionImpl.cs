@@ -113,8 +113,7 @@ namespace com.jalrovex.jremote.io
 			if (response.Status != 0) throw new JSubroutineNotFoundException("The function " + subroutineName + " was not found in the configured environment" + response.Status + "]");
 			
 			// The function result is the last entry of the returned parameters.
-			JDynArray ret = new JDynArray(response.Parameters.get(response.Parameters.Count - 1));
-			return ret;
+			return new JDynArray(response.Parameters.get(response.Parameters.Count - 1));
 		}
 		
 		public virtual JExecuteResults execute(string command)
@@ -146,10 +145,9 @@ namespace com.jalrovex.jremote.io
 			{
 				request = new com.jalrovex.jremote.protocol.JExecuteRequest(command);
 			}
-			com.jalrovex.jremote.protocol.JRemoteResponse response = (com.jalrovex.jremote.protocol.JRemoteResponse) _connection.sendWaitForResponse(request);
 			// The response object is itself the execute result. Its return list and cursor get
 			// this connection so that they can fetch further keys later.
-			JExecuteResults executeResults = (JExecuteResults) response;
+			JExecuteResults executeResults = (JExecuteResults) _connection.sendWaitForResponse(request);
 			
 			((JSelectListImpl) executeResults.ReturnList).Connection = _connection;
 			((JCursorImpl) executeResults.Cursor).Connection = _connection;
@@ -251,15 +249,13 @@ namespace com.jalrovex.jremote.io
 		
 		public virtual int getTransactionTimeout()
 		{
-			int timeout = 0;
-			return timeout;
+			return 0;
 		}
 		
 		
 		public virtual bool setTransactionTimeout(int timeout)
 		{
-			bool ok = false;
-			return ok;
+			return false;
 		}
 		
 

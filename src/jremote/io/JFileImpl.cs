@@ -171,7 +171,7 @@ namespace com.jalrovex.jremote.io {
     		ReleaseRecordLockRequest request = new ReleaseRecordLockRequest(mFileName, recordKey, ReleaseRecordLockRequest.CHECK_LOCK);
     		JediResponse response = (JediResponse) mConnection.sendWaitForResponse(request);
     		
-    		return (response.Status == 0) ? false : true;    		
+    		return response.Status != 0;
     	}
     	
     	    
@@ -189,15 +189,11 @@ namespace com.jalrovex.jremote.io {
     	public virtual void close() {}
 	    
 	    public virtual JSelectList select() {
-	    	JSelectListProt selectList = sendSelectFileRequest(); 
-		    JSelectListImpl jSelectList = new JSelectListImpl(mConnection, selectList);
-		    return jSelectList;
+		    return new JSelectListImpl(mConnection, sendSelectFileRequest());
 	    }
 	    
 	    public virtual JCursor getCursor() {
-	    	JSelectListProt selectList = sendSelectFileRequest();
-	    	JCursorImpl jCursor = new JCursorImpl(mConnection, selectList);
-	    	return jCursor;
+	    	return new JCursorImpl(mConnection, sendSelectFileRequest());
 	    }
 	    
 	    /// <summary>
@@ -206,11 +202,9 @@ namespace com.jalrovex.jremote.io {
 	    /// </summary>
 	    private JSelectListProt sendSelectFileRequest() {
 	    	SelectFileRequest request = new SelectFileRequest(mFileName);
-	    	JediResponse response = (JediResponse) (mConnection.sendWaitForResponse(request));
+	    	JediResponse response = (JediResponse) mConnection.sendWaitForResponse(request);
 	    	
-	    	JSelectListProt selectList = response.SelectList;
-	    	
-	    	return selectList;
+	    	return response.SelectList;
 	    }
 	    
 	    

@@ -90,7 +90,7 @@ namespace com.jalrovex.jremote.io
                 {
                     throw new JRemoteException("Authentication failed: " + e.Message);
                 }
-                netStream = (System.IO.Stream) ssl;
+                netStream = ssl;
             }
             else
             {
@@ -120,7 +120,7 @@ namespace com.jalrovex.jremote.io
 			
 			try
 			{
-				o = (JalroVexSerializable) _reader.readRootObject();
+				o = _reader.readRootObject();
 				if (o is ErrorResponse)
 				{
 					throw new JRemoteException((ErrorResponse) o);

@@ -281,7 +281,7 @@ namespace com.jalrovex.jremote.protocol
                 {
                     this.keys.Add(reader.readString());
                 }
-                hasRecords = reader.readInt() == 1?true:false;
+                hasRecords = reader.readInt() == 1;
                 if (hasRecords)
                 {
                     int noRecords = reader.readInt();
@@ -313,9 +313,8 @@ namespace com.jalrovex.jremote.protocol
         */
         private ArrayList listFromArray(JDynArray keys)
         {
-            ArrayList list = null;
             int numKeys = keys.getNumberOfAttributes();
-            list = new ArrayList(numKeys);
+            ArrayList list = new ArrayList(numKeys);
             for (int k = 1; k <= numKeys; k++)
             {
                 list.Add(keys.get(k));

@@ -56,8 +56,7 @@ namespace com.jalrovex.jremote.protocol
         {
             status = reader.readInt();
             byte[] dataBytes = null;
-            System.Object dataObject;
-            dataObject = reader.readObject();
+            System.Object dataObject = reader.readObject();
             // A null data object on the wire is turned into a JDynArray built from null bytes, so
             // Data is never null after reading.
             if (dataObject != null)

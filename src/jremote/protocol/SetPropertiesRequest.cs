@@ -35,8 +35,6 @@ namespace com.jalrovex.jremote.protocol
             writer.writeInt(props == null ? 0 : props.Count);
             if (props != null)
             {
-                System.Collections.IEnumerator enu = props.GetEnumerator();
-
                 // AllKeys yields each key once. A key holding several values is sent as one
                 // comma-joined string from the indexer.
                 String[] keys = props.AllKeys;

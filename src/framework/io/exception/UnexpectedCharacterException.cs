@@ -9,7 +9,7 @@ namespace com.jalrovex.framework.io.exception
 	[Serializable]
 	public class UnexpectedCharacterException:IOException
 	{
-		private const long serialVersionUID = (long) (-4772234523456718708L);
+		private const long serialVersionUID = -4772234523456718708L;
 		
 		public char theChar;
 		

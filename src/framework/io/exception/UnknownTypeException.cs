@@ -9,7 +9,7 @@ namespace com.jalrovex.framework.io.exception
 	[Serializable]
 	public class UnknownTypeException:IOException
 	{
-		private const long serialVersionUID = (long) (-234524523452418708L);
+		private const long serialVersionUID = -234524523452418708L;
 		
 		public int code;
 		
