@@ -7,7 +7,7 @@ using Xunit;
 
 namespace com.jalrovex.tests
 {
-	/// <summary>Jobs 12, 13, 15, 18, 19 and 22: calls, input, common, conversions, accounts.</summary>
+	/// <summary>Calls, input, common, conversions, accounts.</summary>
 	public class CallTests : ServerTest
 	{
 		private static JSubroutineParameters parameters(params string[] values)

@@ -13,7 +13,7 @@ using Xunit;
 
 namespace com.jalrovex.tests
 {
-	/// <summary>Jobs 1 to 4, 17, 21 and 23: connecting, date and time, monitoring, closing.</summary>
+	/// <summary>Connecting, date and time, monitoring, closing.</summary>
 	public class ConnectionTests : ServerTest
 	{
 		[Fact]

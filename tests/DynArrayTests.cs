@@ -6,7 +6,7 @@ using JDynArray = com.jalrovex.jremote.JDynArray;
 
 namespace com.jalrovex.tests
 {
-	/// <summary>Jobs 24 to 26: dynamic arrays, enhanced dynamic arrays and the byte helpers.</summary>
+	/// <summary>Dynamic arrays, enhanced dynamic arrays and the byte helpers.</summary>
 	[Collection("Overides")]
 	public class DynArrayTests
 	{

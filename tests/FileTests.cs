@@ -5,7 +5,7 @@ using Xunit;
 
 namespace com.jalrovex.tests
 {
-	/// <summary>Jobs 5 to 8 and 16: files, records, locks, clearing and transactions.</summary>
+	/// <summary>Files, records, locks, clearing and transactions.</summary>
 	public class FileTests : ServerTest
 	{
 		[Fact]

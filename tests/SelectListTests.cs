@@ -8,7 +8,7 @@ using Xunit;
 
 namespace com.jalrovex.tests
 {
-	/// <summary>Jobs 9, 10, 11, 14 and 20: select lists, cursors, commands and statements.</summary>
+	/// <summary>Select lists, cursors, commands and statements.</summary>
 	public class SelectListTests : ServerTest
 	{
 		private static readonly string[] KEYS = { "A", "B", "C", "D", "E" };

@@ -1,5 +1,5 @@
 // Stand-in for the Jalrovex database server, not the server itself: it listens on loopback and
-// keeps accounts, files and records in folders, so that the library's jobs run over a real socket.
+// keeps accounts, files and records in folders, so that the library's calls run over a real socket.
 using System;
 using System.Collections.Generic;
 using System.IO;
