@@ -25,12 +25,12 @@ namespace com.jalrovex.framework.io
             MemoryStream outBuf = new MemoryStream();
             byte[] tmp = new byte[10240];
 
-            int uncompressedSize;
+            int bytesRead;
             // Read returns 0 only at the end of the stream, so the loop drains all data in
             // 10240-byte chunks.
-            while ((uncompressedSize = gs.Read(tmp, 0, tmp.Length)) > 0)
+            while ((bytesRead = gs.Read(tmp, 0, tmp.Length)) > 0)
             {
-                outBuf.Write(tmp, 0, uncompressedSize);
+                outBuf.Write(tmp, 0, bytesRead);
             }
             return outBuf.ToArray();
         }

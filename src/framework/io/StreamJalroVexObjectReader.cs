@@ -157,9 +157,9 @@ namespace com.jalrovex.framework.io
 					System.Array.Copy(buffer, 5, zippedBuffer, 0, zippedBuffer.Length);
 					try
 					{
-						byte[] bb = new GZipCompressor().uncompress(zippedBuffer);
-						buffer = new byte[1 + bb.Length + 1];
-						System.Array.Copy(bb, 0, buffer, 1, bb.Length);
+						byte[] uncompressed = new GZipCompressor().uncompress(zippedBuffer);
+						buffer = new byte[1 + uncompressed.Length + 1];
+						System.Array.Copy(uncompressed, 0, buffer, 1, uncompressed.Length);
 						buffer[0] = (byte) '[';
 						buffer[buffer.Length - 1] = (byte) ']';
 					}
